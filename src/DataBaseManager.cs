@@ -559,8 +559,9 @@ public class DataBaseManager : MonoBehaviour
 						Evaluation evaluation = new Evaluation();
 						int star = System.Convert.ToInt16(obj ["star"]);
 						evaluation.star = star;
+						evaluation.user_id = System.Convert.ToString(obj ["user_id"]);
 						evaluation_list.Add(evaluation);
-						// Only star is copied; user_id on each Evaluation stays at its default.
+						// star and user_id are copied, so GetOldEvaluation can find the player's own rating.
 						get_star += star;
 					}
 				}

@@ -35,6 +35,11 @@ public class Other : MonoBehaviour
     public Text AdSponcered = null;
     public RawImage AdImage = null;
 
+    void Start()
+    {
+        Init();
+    }
+
     /// <summary>
     /// Clears the message label, syncs toggle sprites to saved values, hides the ad popup, then
     /// starts Unity Ads and the i-mobile full-screen spot.
@@ -360,7 +365,7 @@ public class Other : MonoBehaviour
         {
             have_unit_db[i] = 0;
         }
-        foreach (var iter in PlayerManager.have_unit)
+        foreach (Unit iter in PlayerManager.have_unit)
         {
             // Setting a flag rather than adding means duplicate owned copies of one ID count once.
             have_unit_db[iter.Id] = 1;

@@ -26,12 +26,13 @@ public static class PlayerManager {
 	//初期化
 	static PlayerManager()
 	{
+		// 保存されたパーティを読み込む
 		for (int i = 1; i <= 6; i++) {
-			battle_party_1 [i] = 0;
-			battle_party_2 [i] = 0;
-			battle_party_3 [i] = 0;
-			battle_party_4 [i] = 0;
-			battle_party_5 [i] = 0;
+			battle_party_1 [i] = SaveManager.LoadParty(1, i);
+			battle_party_2 [i] = SaveManager.LoadParty(2, i);
+			battle_party_3 [i] = SaveManager.LoadParty(3, i);
+			battle_party_4 [i] = SaveManager.LoadParty(4, i);
+			battle_party_5 [i] = SaveManager.LoadParty(5, i);
 		}
 
 		gold = SaveManager.LoadGold();

@@ -9,7 +9,7 @@ public class SoundManager : MonoBehaviour
 	
 	// オーディオクリップの配列
 	public AudioClip[] BGM;
-	public AudioClip[] SE;
+	public AudioClip[] SE_clip;
 	public AudioClip[] Voice;
 	
 	//ループ時間
@@ -57,6 +57,12 @@ public class SoundManager : MonoBehaviour
 		}
 		for(int i=0 ; i<VoiceSources.Length ; i++) {
 			VoiceSources[i] = gameObject.AddComponent<AudioSource>();
+		}
+
+		// 保存されたBGM・SE設定を反映（初回起動時はMenuManagerがオンで保存する）
+		if (obj.Length <= 1 && SaveManager.LoadStartGame() != 0) {
+			SaveManager.SaveBgm(SaveManager.LoadBgm());
+			SaveManager.SaveSe(SaveManager.LoadSe());
 		}
 	}
 	 
@@ -139,7 +145,7 @@ public class SoundManager : MonoBehaviour
 	
 	public void PlaySE(int index)
 	{
-		if(index < 0 || index >= SE.Length)
+		if(index < 0 || index >= SE_clip.Length)
 		{
 			return;
 		}
@@ -148,13 +154,24 @@ public class SoundManager : MonoBehaviour
 		foreach(AudioSource SEsource in SEsources)
 		{
 			if(!SEsource.isPlaying){
-				SEsource.clip = SE[index];
+				SEsource.clip = SE_clip[index];
 				SEsource.Play();
 				return;
 			}
 		}
 	}
 	
+	// 効果音の番号
+	public enum SE {
+		TAP = 1,
+		PAZZLE_MOVE = 2,
+	}
+
+	public void PlaySE(SE se)
+	{
+		PlaySE((int)se);
+	}
+
 	public void StopSE()
 	{
 		foreach(AudioSource SEsource in SEsources)

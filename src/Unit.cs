@@ -572,6 +572,23 @@ public class Unit {
 	}
 
     /*
+     * スキル(1～3)。パッシブの値を名前と説明に入れる。無ければnull
+     */
+	public Skill GetSkill(int num)
+	{
+		int[] skill_ids = { 0, skill_1, skill_2, skill_3 };
+		int[] passive_nums = { 0, passive_num_1, passive_num_2, passive_num_3 };
+		if(skill_ids[num] == 0)
+		{
+			return null;
+		}
+		Skill skill = new Skill();
+		skill.init(skill_ids[num]);
+		skill.TextReplaca(passive_nums[num]);
+		return skill;
+	}
+
+    /*
      * 攻撃可能色
      */
 	public bool CanAttack(int check_color)

@@ -1,0 +1,40 @@
+/// <summary>
+/// 所持ユニットの並び順。PlayerManager.SortHaveUnit tests them in this order; values after Cost
+/// group by colour.
+/// </summary>
+public enum SortPattern {
+	Get,
+	Rarity,
+	Hp,
+	Atk,
+	Heal,
+	Cost,
+}
+
+/// <summary>
+/// ダンジョンのクリア状態 (SaveManager.LoadBattleData)。
+/// </summary>
+public enum BattleData {
+	Easy = 0,	// 未クリア
+	Normal = 1,	// クリア済
+	Hard = 2,	// 推奨コスト以下でクリア済
+}
+
+/// <summary>
+/// 色の番号 (1 白, 3 黒, 4 赤, 5 緑)。
+/// </summary>
+public enum TYPE {
+	WHITE = 1,
+	BLACK = 3,
+	RED = 4,
+	GREEN = 5,
+	TYPE_9 = 9,
+}
+
+public class PartyDrop {
+	// ドロップの色番号 (PazzleBlock: 6 "heart", 8 "toxin")
+	public enum Types {
+		Heart = 6,
+		Poison = 8,
+	}
+}
