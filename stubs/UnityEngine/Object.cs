@@ -199,14 +199,24 @@ namespace UnityEngine
 			Player.Later(time, () => { if (!destroyed) { Call(method_name, null); } });
 		}
 
+		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+
+		// The most derived method of that name with no or one parameter, public or not.
 		internal void Call(string method_name, object value) {
-			for (Type t = GetType(); t != null; t = t.BaseType) {
-				foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-					if (m.Name != method_name) { continue; }
-					ParameterInfo[] ps = m.GetParameters();
-					if (ps.Length == 0) { m.Invoke(this, null); return; }
-					if (ps.Length == 1) { m.Invoke(this, new object[] { value }); return; }
+			string key = GetType().FullName + "." + method_name;
+			if (!methods.TryGetValue(key, out MethodInfo found)) {
+				for (Type t = GetType(); t != null && found == null; t = t.BaseType) {
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
+						if (m.Name == method_name && m.GetParameters().Length <= 1) { found = m; break; }
+					}
 				}
+				methods[key] = found;
+			}
+			if (found == null) { return; }
+			try {
+				found.Invoke(this, found.GetParameters().Length == 0 ? null : new object[] { value });
+			} catch (TargetInvocationException e) {
+				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
 		}
 

@@ -19,7 +19,7 @@ namespace UnityEngine
 
 		public static void AddScene(string name, Action build) { scenes[name] = build; }
 
-		internal static IEnumerable<GameObject> SceneObjects() { return scene.ToArray(); }
+		public static IEnumerable<GameObject> SceneObjects() { return scene.ToArray(); }
 
 		internal static void Enter(GameObject go) {
 			if (go.InScene) { return; }
