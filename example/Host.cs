@@ -109,7 +109,7 @@ public static class Host
 	static IEnumerable<FieldInfo> Fields(object target) {
 		for (Type t = target.GetType(); t != typeof(MonoBehaviour); t = t.BaseType) {
 			foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)) {
-				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(HideInInspector)) && !f.IsNotSerialized) {
+				if ((f.IsPublic || f.IsDefined(typeof(SerializeField))) && !f.IsDefined(typeof(HideInInspector)) && !f.IsDefined(typeof(NonSerializedAttribute))) {
 					yield return f;
 				}
 			}
