@@ -18,7 +18,7 @@ public abstract class GameTest : IDisposable
 		PlayerPrefs.DeleteAll();
 		NCMBObject.ClearStore();
 		UnityEngine.Random.InitState(7);
-		Restart();
+		FreshStatics();
 		C.last_total_unit_id = 1;
 		C.last_total_unit_status_id = 1;
 		Host.Register();
@@ -29,10 +29,17 @@ public abstract class GameTest : IDisposable
 		File.Delete(prefs);
 	}
 
-	// A new run of the program: statics read the saved game again.
+	// PlayerManager as its initializer leaves it on a new install (static constructors run once a process).
+	static void FreshStatics() {
+		Set(typeof(PlayerManager), "have_unit", new System.Collections.ArrayList());
+		foreach (string f in new[] { "total_unit_id", "dangeon_id", "party_id" }) { Set(typeof(PlayerManager), f, 1); }
+		foreach (string f in new[] { "gold", "shadow_buy_num" }) { Set(typeof(PlayerManager), f, 0); }
+		for (int i = 1; i <= 5; i++) { Set(typeof(PlayerManager), "battle_party_" + i, new int[7]); }
+	}
+
+	// The scenes start again from the title; the saved game stays.
 	protected static void Restart() {
 		Player.Reset();
-		typeof(PlayerManager).TypeInitializer.Invoke(null, null);
 	}
 
 	// Starts at the title and goes on to the menu.
@@ -51,11 +58,12 @@ public abstract class GameTest : IDisposable
 	protected static string Label(string name) { return GameObject.Find(name).GetComponent<UILabel>().text; }
 	protected static bool Shown(string name) { return GameObject.Find(name) != null; }
 
-	protected static T Get<T>(object target, string field) { return (T)Field(target, field).GetValue(target); }
-	protected static void Set(object target, string field, object value) { Field(target, field).SetValue(target, value); }
+	// Fields of an object, or static fields of a type.
+	protected static T Get<T>(object target, string field) { return (T)Field(target, field).GetValue(target as Type == null ? target : null); }
+	protected static void Set(object target, string field, object value) { Field(target, field).SetValue(target as Type == null ? target : null, value); }
 
 	static FieldInfo Field(object target, string name) {
-		for (Type t = target.GetType(); t != null; t = t.BaseType) {
+		for (Type t = target as Type ?? target.GetType(); t != null; t = t.BaseType) {
 			FieldInfo f = t.GetField(name, BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly);
 			if (f != null) { return f; }
 		}
