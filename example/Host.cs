@@ -12,7 +12,7 @@ public static class Host
 {
 	// GameObject fields that hold other objects and so are shown; every other one starts hidden.
 	static readonly string[] containers = { "unit_scroll_panel", "pazzle_bottom_panel", "effect_point" };
-	static Dictionary<string, string> labels = new Dictionary<string, string>();
+	static Dictionary<GameObject, string> labels = new Dictionary<GameObject, string>();
 	static Dictionary<GameObject, bool> shown = new Dictionary<GameObject, bool>();
 	static string scene_name;
 
@@ -200,12 +200,12 @@ public static class Host
 
 	static void Snapshot() {
 		scene_name = Player.SceneName;
-		labels = new Dictionary<string, string>();
+		labels = new Dictionary<GameObject, string>();
 		shown = new Dictionary<GameObject, bool>();
 		foreach (GameObject go in Objects()) {
 			shown[go] = go.activeInHierarchy;
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null && go.activeInHierarchy) { labels[go.name] = label.text; }
+			if (label != null && go.activeInHierarchy) { labels[go] = label.text; }
 		}
 	}
 
@@ -217,7 +217,7 @@ public static class Host
 				text.Append((go.activeInHierarchy ? "shown: " : "hidden: ") + go.name + "\n");
 			}
 			UILabel label = go.GetComponent<UILabel>();
-			if (label != null && go.activeInHierarchy && label.text != (labels.TryGetValue(go.name, out string old) ? old : string.Empty)) {
+			if (label != null && go.activeInHierarchy && label.text != (labels.TryGetValue(go, out string old) ? old : string.Empty)) {
 				text.Append(go.name + ": " + OneLine(label.text) + "\n");
 			}
 		}
