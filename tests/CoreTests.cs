@@ -72,4 +72,19 @@ public class CoreTests : GameTest
 	public void GameTimeHasFixedWidth() {
 		Assert.Matches(new Regex(@"^\d{4}/\d\d/\d\d/\d\d:\d\d$"), C.GetGameTime());
 	}
+
+	[Fact]
+	public void SortingByStatAndByColour() {
+		StartGame();
+		PlayerManager.SortHaveUnit((int)SortPattern.Atk);
+		Assert.Equal(new[] { 4, 6, 3, 5, 1, 2 }, Ids());
+		PlayerManager.SortHaveUnit((int)SortPattern.Cost + 1);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Ids());
+		PlayerManager.SortHaveUnit((int)SortPattern.Get);
+		Assert.Equal(new[] { 1, 2, 3, 4, 5, 6 }, Ids());
+	}
+
+	static int[] Ids() {
+		return System.Linq.Enumerable.ToArray(System.Linq.Enumerable.Select(System.Linq.Enumerable.Cast<Unit>(PlayerManager.have_unit), u => u.Id));
+	}
 }
