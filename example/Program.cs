@@ -11,7 +11,11 @@ public static class Program
 		string line;
 		while ((line = Console.ReadLine()) != null) {
 			Console.WriteLine("> " + line);
-			Console.Write(Host.Command(line));
+			try {
+				Console.Write(Host.Command(line));
+			} catch (Exception e) {
+				Console.WriteLine("error: " + (e.InnerException ?? e).Message);
+			}
 		}
 	}
 }

@@ -292,6 +292,9 @@ public class BattleManager : TutorialManager {
 	}
 
 	void NextEnemy() {
+		if (battle_end) {
+			return;
+		}
 		battle_num++;
 		if (battle_id != C.dangeon_muken && (battle_num > 10 || EnemyIdOfRow(battle_num) == 0)) {
 			BattleClear();
@@ -325,7 +328,9 @@ public class BattleManager : TutorialManager {
 	}
 
 	void NextEnemyAction() {
-		if (enemy_action_num > 0) {
+		if (battle_end) {
+			return;
+		} else if (enemy_action_num > 0) {
 			enemy_action_num--;
 			EnemyAction(enemy.GetEnemyAction(first_enemy_action, enemy_action_num));
 			first_enemy_action = false;
