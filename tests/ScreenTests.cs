@@ -52,6 +52,11 @@ public class ScreenTests : GameTest
 
 		Run("tap Other SelectOtherSeChangeButton");
 		Assert.Equal(0f, SoundManager.Instance.volume.SE);
+		Restart();
+		StartGame();
+		Assert.Equal(0f, SoundManager.Instance.volume.BGM);
+		Assert.Equal(0f, SoundManager.Instance.volume.SE);
+		Assert.Equal("toggle_off", GameObject.Find("other_se_change_button_label").GetComponent<UIButton>().normalSprite);
 
 		Run("tap Other SelectOther30fpsChangeButton");
 		Assert.Equal(30, Application.targetFrameRate);
