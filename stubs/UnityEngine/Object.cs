@@ -180,9 +180,7 @@ namespace UnityEngine
 		public GameObject gameObject { get { return game_object; } internal set { game_object = value; } }
 		public Transform transform { get { return game_object.transform; } }
 		public override string name { get { return game_object.name; } set { game_object.name = value; } }
-		public string tag { get { return game_object.tag; } set { game_object.tag = value; } }
 		public T GetComponent<T>() where T : class { return game_object.GetComponent<T>(); }
-		public void SendMessage(string method_name, object value = null) { game_object.SendMessage(method_name, value); }
 	}
 
 	public class Behaviour : Component
@@ -219,8 +217,6 @@ namespace UnityEngine
 				System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(e.InnerException).Throw();
 			}
 		}
-
-		public static void print(object message) { Debug.Log(message); }
 	}
 
 	public class ScriptableObject : Object {}

@@ -133,6 +133,5 @@ namespace UnityEngine
 	public class AsyncOperation
 	{
 		public float progress;
-		public bool isDone { get { return progress >= 1f; } }
 	}
 }
