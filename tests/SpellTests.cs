@@ -7,6 +7,11 @@ public class SpellTests : BattleTest
 		return Run("tap BattleManager SelectMemberButton " + member, "tap BattleManager UseSkillButton " + skill);
 	}
 
+	// The board's refill of the hidden drops (PazzeleManager.pazzleChain).
+	void Refill() {
+		typeof(PazzeleManager).GetMethod("pazzleChain", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pm, null);
+	}
+
 	[Fact]
 	public void CastingPaysManaAndChangesTheBoard() {
 		Enter(1);
@@ -91,7 +96,7 @@ public class SpellTests : BattleTest
 		Cast(2, 3);
 		Pazzle[] board = Get<Pazzle[]>(pm, "pazzles");
 		board[1].Hide = true;
-		typeof(PazzeleManager).GetMethod("pazzleChain", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pm, null);
+		Refill();
 		Assert.Equal(6, board[1].Color);
 		Assert.Equal(5, bm.confirm_drop_num);
 
@@ -99,7 +104,7 @@ public class SpellTests : BattleTest
 		Mana[1] = 2;
 		Cast(1, 3);
 		for (int i = 1; i <= 30; i++) { board[i].Hide = true; }
-		typeof(PazzeleManager).GetMethod("pazzleChain", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(pm, null);
+		Refill();
 		Assert.Equal(0, pm.DropColorNum(6));
 
 		Mana[5] = 5;
