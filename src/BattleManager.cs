@@ -251,10 +251,9 @@ public class BattleManager : TutorialManager {
 	}
 
 	/*
-	 * ターン終了：敵の能力の回復、ターン数、ターン中の効果の解除
+	 * ターン終了：ターン数、ターン中の効果の解除（敵の能力は敵のターンの後で回復）
 	 */
 	public void TurnEnd() {
-		enemy.TurnEnd();
 		turn++;
 		turn_extension_num = 0;
 		destiny_white = false;
@@ -339,6 +338,8 @@ public class BattleManager : TutorialManager {
 			enemy.EndAct = 0;
 			EnemyAction(end_act);
 		} else {
+			enemy.TurnEnd();
+			ShowStatus();
 			enemy_acting = false;
 			CheckTutorial();
 			pm.EndEnemyAction();
@@ -441,8 +442,9 @@ public class BattleManager : TutorialManager {
 		if (battle_id == C.tutorial_dangeon_max) {
 			SaveManager.SaveClearTutorial(3);
 		}
-		if (reasonable && turn <= ranking_turn_max) {
-			SaveRanking(turn);
+		// turn は次に表示するターンなので、行った手数は turn - 1
+		if (reasonable && turn - 1 <= ranking_turn_max) {
+			SaveRanking(turn - 1);
 		}
 		DataBaseManager.Instance.SaveDangeonResult(battle_id, reasonable ? 4 : 1);
 		ShowResult("过关!\n获得" + gold + "G");

@@ -21,7 +21,7 @@ public enum BattleData {
 }
 
 /// <summary>
-/// 色の番号 (1 白, 3 黒, 4 赤, 5 緑)。
+/// 種族の番号 (Unit.Type1/Type2、Unit.TypeStr: 1 人类, 3 神, 4 魔法师, 5 仙人, 9 灵)。
 /// </summary>
 public enum TYPE {
 	WHITE = 1,

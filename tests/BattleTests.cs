@@ -14,6 +14,8 @@ public class BattleTests : BattleTest
 		Assert.Equal(2, Member(1).BattalionNum);
 		Assert.True(pm.CanMovePazzle());
 
+		// The 50th move: ranked by the moves made.
+		Set(bm, "turn", 50);
 		Enemy.Hp = 1;
 		LineUpWhite();
 		string shown = Run("drag 9 3");
@@ -21,6 +23,9 @@ public class BattleTests : BattleTest
 		Assert.Contains("result_label: 过关! | 获得" + gold + "G", shown);
 		Assert.Equal((int)BattleData.Hard, SaveManager.LoadBattleData(1));
 		Assert.Equal(gold, PlayerManager.Gold);
+		DataBaseManager.Instance.LoadDangeonRanking(1, 2);
+		Player.Frame();
+		Assert.StartsWith("[CC1111]1名50回合", DataBaseManager.Instance.GetDangeonRanking(2, 1));
 		Assert.Contains("scene: menu", Run("tap BattleManager SelectResultCloseButton", "wait 1"));
 	}
 

@@ -54,7 +54,7 @@ public class SpellTests : BattleTest
 	}
 
 	[Fact]
-	public void EnemyStatSpellsLastUntilTheStatsRecover() {
+	public void EnemyStatSpellsLastThroughTheEnemysTurn() {
 		Enter(1);
 		Enemy e = Enemy;
 		e.BaseDef = 4;
@@ -69,18 +69,27 @@ public class SpellTests : BattleTest
 		Mana[5] = 2;
 		Cast(6, 1);
 		Assert.Equal(0, e.Act);
-		bm.TurnEnd();
+		pm.EndOperation();
+		Assert.Equal(0, e.Act);
+		Assert.Equal(2, e.Def);
+		Run("wait 1");
+		Assert.Equal(171, Hp);
+		Assert.Equal("", Label("hukidasi_label[0]"));
 		Assert.Equal(3, e.Def);
 		Assert.Equal(2, e.Atk);
-		Assert.Equal(1, e.Act);
+		Assert.Equal("1", Label("enemy_act_label"));
 
 		Mana[1] = 5;
 		Hp = 100;
 		e.Hp = 10;
 		Cast(1, 2);
 		Assert.Equal(120, Hp);
-		e.ToDamege(-10);
+		e.NextAct = 3;
+		pm.EndOperation();
+		Run("wait 1.5");
+		Assert.Equal("回复", Label("hukidasi_label[0]"));
 		Assert.Equal(10, e.Hp);
+		Assert.False(e.skullcrack);
 	}
 
 	[Fact]
