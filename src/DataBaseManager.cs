@@ -357,10 +357,10 @@ public class DataBaseManager : MonoBehaviour
 		// Excludes rows with this fixed user id from the results.
 		query.WhereNotEqualTo("user_id", "user0000x");
 		
-		// On error the counter is not incremented, so CheckRankingFetch never turns true for that
-		// load.
+		// A failed load counts too, with its rows left empty, so CheckRankingFetch still turns true.
 		query.FindAsync ((List<NCMBObject> objList ,NCMBException e) => {
 			if (e != null) {
+				ranking_fetch++;
 			}else{
 				if(objList.Count > 0)
 				{
@@ -412,7 +412,7 @@ public class DataBaseManager : MonoBehaviour
 						ranking++;
 					}
 				}
-				// Incremented once per successful load, even with zero rows.
+				// Incremented once per load, even with zero rows.
 				ranking_fetch++;
 			}
 		});
@@ -516,7 +516,7 @@ public class DataBaseManager : MonoBehaviour
 					game.Add("name", SaveManager.LoadUserName());
 					game.Add("user_id", user_id);
 					game.Add("os", SystemInfo.operatingSystem);
-					game.Add("device", "SystemInfo.deviceModel");
+					game.Add("device", SystemInfo.deviceModel);
 					game.Add("create", C.GetGameTime());
 					game.SaveAsync();
 				}
@@ -550,6 +550,7 @@ public class DataBaseManager : MonoBehaviour
 		
 		query.FindAsync ((List<NCMBObject> objList ,NCMBException e) => {
 			if (e != null) {
+				evaluation_fetch = true;
 			}else{
 				if(objList.Count > 0)
 				{
@@ -571,8 +572,7 @@ public class DataBaseManager : MonoBehaviour
 	}
 	
 	/// <summary>
-	/// When true, converts the star sum into an average clamped to 1 to 5; calling it again
-	/// reprocesses the already-rounded value.
+	/// When true, converts the fetched stars into an average clamped to 1 to 5.
 	/// </summary>
 	public bool CheckEvaluationFetch()
 	{
@@ -584,7 +584,12 @@ public class DataBaseManager : MonoBehaviour
 			{
 				count = 1;
 			}
-			float star_avarage = get_star;
+			// The average comes from the fetched list, so a second call gives the same stars.
+			float star_avarage = 0;
+			foreach(Evaluation evaluation in evaluation_list)
+			{
+				star_avarage += evaluation.star;
+			}
 			star_avarage /= count;
 			
 			// Example: averages 3.5 round to 4 via RoundToInt; below 1.7 gives 1 and above 4.3

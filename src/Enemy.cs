@@ -537,8 +537,7 @@ public class Enemy
 			action = TurnEndAct;
 			last_enemy_act = false;
 		}
-		// The 75% check lacks the action==0 guard, so it overrides any earlier choice.
-		if(hp <= MaxHp*0.75f && Life75Act > 0 && use_life_75_act == false){
+		if(hp <= MaxHp*0.75f && Life75Act > 0 && use_life_75_act == false && action == 0){
 			use_life_75_act = true;
 			action = Life75Act;
 		}

@@ -88,6 +88,9 @@ public static class PlayerManager {
 		// Reloads the counter from save so ids keep counting from the saved value after the unit
 		// list is rebuilt.
 		total_unit_id = SaveManager.LoadTotalUnitId();
+		if (total_unit_id == 0) {
+			total_unit_id = 1;
+		}
 	}
 
 	//所持ユニットに追加

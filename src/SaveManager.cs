@@ -35,7 +35,7 @@ public class SaveManager : MonoBehaviour {
 	private const string const_30_fps    = "30_fps";
 	
 	// 最大コンボ数、最大入手ダメージ
-	private const string const_max_combo  = "";
+	private const string const_max_combo  = "max_combo";
 	private const string const_max_damege = "max_damege";
 	
 	// ユーザ情報

@@ -3,6 +3,8 @@ using UnityEngine.Advertisements;
 
 public class UnityAdsScript : MonoBehaviour {
 
+	private bool show_ads = false;
+
 	// Use this for initialization
 	void Start () {
 
@@ -12,9 +14,10 @@ public class UnityAdsScript : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Checked every frame, so an ad is shown each time one becomes ready.
-        if (Advertisement.isReady())
+        // An ad is shown once, the first time one is ready.
+        if (show_ads == false && Advertisement.isReady())
         {
+            show_ads = true;
             Advertisement.Show();
         }
 	

@@ -134,6 +134,14 @@ public class BattleTests : BattleTest
 		Assert.Equal(0, Enemy.NextAct);
 		Assert.Equal(176 - 3, Hp);
 		Assert.True(bm.CanMovePazzle());
+
+		// A turn-first action goes before the 75% one, which waits for the next action.
+		Enemy e = Enemy;
+		e.TurnFirstAct = 4;
+		e.Life75Act = 3;
+		e.Hp = 1;
+		Assert.Equal(4, e.GetEnemyAction(true, 1));
+		Assert.Equal(3, e.GetEnemyAction(false, 0));
 	}
 
 	[Fact]

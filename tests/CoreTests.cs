@@ -45,6 +45,8 @@ public class CoreTests : GameTest
 
 	[Fact]
 	public void PartySlotsFillRemoveAndSave() {
+		// No id counter saved yet: the first unit still gets id 1.
+		PlayerManager.ResetHaveUnit();
 		PlayerManager.AddUnit(1);
 		PlayerManager.AddUnit(4);
 		PlayerManager.SetUnitParty(2, 1);

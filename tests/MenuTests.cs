@@ -83,6 +83,9 @@ public class MenuTests : GameTest
 		Assert.Contains("evaluation_other_label: 红之斗士 | 喜欢战斗的斗士。 | 来打一场吧!", shown);
 		Assert.Equal("star_big_center", Sprite("other_evaluation_start_sprite[3]"));
 		Assert.Equal("star_big_bg", Sprite("other_evaluation_start_sprite[4]"));
+		// Two updates before the answer: both polls show the same average.
+		Run("tap EvaluationManager SelectEvaluationUpdateButton", "tap EvaluationManager SelectEvaluationUpdateButton", "wait 0.5");
+		Assert.Equal("star_big_center", Sprite("other_evaluation_start_sprite[3]"));
 
 		Run("tap EvaluationManager SelectEvaluationWriteButton");
 		Assert.Equal("star_big_center", Sprite("evaluation_input_star_sprite[5]"));
