@@ -172,8 +172,7 @@ public class PazzeleManager : PazzeleSkills {
 			block.transform.parent = pazzle_bottom_panel.transform;
 			block.transform.localScale = new Vector3(1, 1, 1);
 
-			// Colour 0 is assigned everywhere here. PazzleBlock's own handling is not shown, so
-			// the actual colour depends on that code.
+			// Setting colour 0 makes Pazzle.Color draw a random colour 1–6.
 			pazzles [i].Color = 0;
 			block.GetComponent<PazzleBlock> ().SetColorImage (pazzles[i].Color);
 			pazzles[i].Objecet = block;
