@@ -53,8 +53,7 @@ public class DataBaseManager : MonoBehaviour
 	/// </summary>
 	private ArrayList evaluation_list;
 	/// <summary>
-	/// Holds the star sum while fetching, then CheckEvaluationFetch replaces it with the rounded
-	/// average.
+	/// The rounded average that CheckEvaluationFetch works out from evaluation_list.
 	/// </summary>
 	private int get_star = 0;
 	
@@ -563,7 +562,6 @@ public class DataBaseManager : MonoBehaviour
 						evaluation.user_id = System.Convert.ToString(obj ["user_id"]);
 						evaluation_list.Add(evaluation);
 						// star and user_id are copied, so GetOldEvaluation can find the player's own rating.
-						get_star += star;
 					}
 				}
 				evaluation_fetch = true;
