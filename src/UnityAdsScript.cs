@@ -15,7 +15,7 @@ public class UnityAdsScript : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         // An ad is shown once, the first time one is ready.
-        if (show_ads == false && Advertisement.isReady())
+        if (show_ads == false && Advertisement.IsReady())
         {
             show_ads = true;
             Advertisement.Show();

@@ -5,7 +5,6 @@ namespace UnityEngine.Advertisements
 	{
 		public static void Initialize(string game_id) {}
 		public static bool IsReady() { return false; }
-		public static bool isReady() { return IsReady(); }
 		public static void Show() {}
 	}
 }
