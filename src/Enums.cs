@@ -24,11 +24,11 @@ public enum BattleData {
 /// 種族の番号 (Unit.Type1/Type2、Unit.TypeStr: 1 人类, 3 神, 4 魔法师, 5 仙人, 9 灵)。
 /// </summary>
 public enum TYPE {
-	WHITE = 1,
-	BLACK = 3,
-	RED = 4,
-	GREEN = 5,
-	TYPE_9 = 9,
+	HUMAN = 1,
+	GOD = 3,
+	MAGICIAN = 4,
+	HERMIT = 5,
+	SPIRIT = 9,
 }
 
 public class PartyDrop {

@@ -458,12 +458,12 @@ public class SelectDangeonManager : MonoBehaviour {
                 return;
 
             }
-            // Slot 1 must have WHITE as either type. Slot 2 must have RED, TYPE_9 or GREEN as
+            // Slot 1 must have HUMAN as either type. Slot 2 must have MAGICIAN, SPIRIT or HERMIT as
             // either type.
-            if ((units[1].Type1 == (int)TYPE.WHITE || units[1].Type2 == (int)TYPE.WHITE) && (
-                units[2].Type1 == (int)TYPE.RED || units[2].Type2 == (int)TYPE.RED
-                || units[2].Type1 == (int)TYPE.TYPE_9 || units[2].Type2 == (int)TYPE.TYPE_9
-                || units[2].Type1 == (int)TYPE.GREEN || units[2].Type2 == (int)TYPE.GREEN
+            if ((units[1].Type1 == (int)TYPE.HUMAN || units[1].Type2 == (int)TYPE.HUMAN) && (
+                units[2].Type1 == (int)TYPE.MAGICIAN || units[2].Type2 == (int)TYPE.MAGICIAN
+                || units[2].Type1 == (int)TYPE.SPIRIT || units[2].Type2 == (int)TYPE.SPIRIT
+                || units[2].Type1 == (int)TYPE.HERMIT || units[2].Type2 == (int)TYPE.HERMIT
                 ))
             {
 
@@ -486,9 +486,9 @@ public class SelectDangeonManager : MonoBehaviour {
                 {
                     if (units[i].Exit)
                     {
-                        // Only Type1 is checked. A unit whose Type2 is BLACK but Type1 is not is
+                        // Only Type1 is checked. A unit whose Type2 is GOD but Type1 is not is
                         // refused.
-                        if (units[i].Type1 != (int)TYPE.BLACK)
+                        if (units[i].Type1 != (int)TYPE.GOD)
                         {
                             dangeon_caution_panel.SetActive(true);
                             dangeon_caution_label.text = "不满足限制关卡的入场条件";
