@@ -435,9 +435,9 @@ public class BattleManager : TutorialManager {
 		PlayerManager.Gold += gold;
 
 		if (reasonable) {
-			SaveManager.SaveBattleData(battle_id, (int)BattleData.Hard);
-		} else if (SaveManager.LoadBattleData(battle_id) == (int)BattleData.Easy) {
-			SaveManager.SaveBattleData(battle_id, (int)BattleData.Normal);
+			SaveManager.SaveBattleData(battle_id, (int)BattleData.ClearedUnderCost);
+		} else if (SaveManager.LoadBattleData(battle_id) == (int)BattleData.NotCleared) {
+			SaveManager.SaveBattleData(battle_id, (int)BattleData.Cleared);
 		}
 		if (battle_id == C.tutorial_dangeon_max) {
 			SaveManager.SaveClearTutorial(3);

@@ -15,9 +15,9 @@ public enum SortPattern {
 /// ダンジョンのクリア状態 (SaveManager.LoadBattleData)。
 /// </summary>
 public enum BattleData {
-	Easy = 0,	// 未クリア
-	Normal = 1,	// クリア済
-	Hard = 2,	// 推奨コスト以下でクリア済
+	NotCleared = 0,	// 未クリア
+	Cleared = 1,	// クリア済
+	ClearedUnderCost = 2,	// 推奨コスト以下でクリア済
 }
 
 /// <summary>

@@ -456,8 +456,8 @@ public static class PlayerManager {
 		int battle_data = SaveManager.LoadBattleData (battle_id);
 		int get_gold = 0;
 
-		// The flat 500 gold bonus applies only when the loaded battle data is Easy or Normal.
-		if (battle_data == (int)BattleData.Easy || battle_data == (int)BattleData.Normal) {
+		// The flat 500 gold bonus applies only until the stage is cleared under the reasonable cost.
+		if (battle_data == (int)BattleData.NotCleared || battle_data == (int)BattleData.Cleared) {
 			get_gold = 500;
 		}
 
@@ -472,10 +472,10 @@ public static class PlayerManager {
 			math_cost = math_cost * 5;
 		}
 
-		// Full reward only when the battle data is Easy or Normal and the party stays within the
-		// reasonable cost; otherwise a party within cost keeps a fifth and one over cost keeps a
-		// sixteenth, e.g. 2250 becomes 450 or 140.
-		if ((battle_data == (int)BattleData.Easy || battle_data == (int)BattleData.Normal) 
+		// Full reward only until the stage is cleared under the reasonable cost, and only when the
+		// party stays within that cost; otherwise a party within cost keeps a fifth and one over
+		// cost keeps a sixteenth, e.g. 2250 becomes 450 or 140.
+		if ((battle_data == (int)BattleData.NotCleared || battle_data == (int)BattleData.Cleared) 
 			&& total_cost <= reasonable_cost)
 		{
 			

@@ -21,7 +21,7 @@ public class BattleTests : BattleTest
 		string shown = Run("drag 9 3");
 		Assert.Contains("shown: result_panel", shown);
 		Assert.Contains("result_label: 过关! | 获得" + gold + "G", shown);
-		Assert.Equal((int)BattleData.Hard, SaveManager.LoadBattleData(1));
+		Assert.Equal((int)BattleData.ClearedUnderCost, SaveManager.LoadBattleData(1));
 		Assert.Equal(gold, PlayerManager.Gold);
 		DataBaseManager.Instance.LoadDangeonRanking(1, 2);
 		Player.Frame();
@@ -40,7 +40,7 @@ public class BattleTests : BattleTest
 			Run("wait 1.5");
 		}
 		Assert.Equal(3, SaveManager.LoadClearTutorial());
-		Assert.Equal((int)BattleData.Hard, SaveManager.LoadBattleData(4));
+		Assert.Equal((int)BattleData.ClearedUnderCost, SaveManager.LoadBattleData(4));
 	}
 
 	[Fact]
@@ -154,7 +154,7 @@ public class BattleTests : BattleTest
 		Assert.Contains("shown: result_panel", shown);
 		Assert.Contains("result_label: 全灭…", shown);
 		Assert.False(bm.CanMovePazzle());
-		Assert.Equal((int)BattleData.Easy, SaveManager.LoadBattleData(1));
+		Assert.Equal((int)BattleData.NotCleared, SaveManager.LoadBattleData(1));
 	}
 
 	[Fact]

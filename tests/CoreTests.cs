@@ -39,7 +39,7 @@ public class CoreTests : GameTest
 	public void GoldDependsOnClearStateAndCost() {
 		Assert.Equal(500 + 20 * 3 * 75, PlayerManager.MathGetGold(5, 20, 20, 3));
 		Assert.Equal(20 * 6 * 75 * 5 / 16 + 500, PlayerManager.MathGetGold(5, 21, 20, 6));
-		SaveManager.SaveBattleData(5, (int)BattleData.Hard);
+		SaveManager.SaveBattleData(5, (int)BattleData.ClearedUnderCost);
 		Assert.Equal(20 * 3 * 75 / 5, PlayerManager.MathGetGold(5, 20, 20, 3));
 	}
 
