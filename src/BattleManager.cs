@@ -222,7 +222,7 @@ public class BattleManager : TutorialManager {
 			if (color >= 1 && color <= 5) {
 				for (int i = 1; i <= C.member_max; i++) {
 					Unit unit = members[i];
-					if (unit == null || !unit.Exit || !unit.CanAttack(color)) {
+					if (unit == null || !unit.Exist || !unit.CanAttack(color)) {
 						continue;
 					}
 					// 防御がどれだけ高くても最低1ダメージ
@@ -529,7 +529,7 @@ public class BattleManager : TutorialManager {
 		if (skill == null || skill.IsPassive || !pm.CanMovePazzle() || !pm.MouseUp()) {
 			return;
 		}
-		if (!unit.Exit) {
+		if (!unit.Exist) {
 			skill_caution_label.text = "该角色无法行动";
 			return;
 		}

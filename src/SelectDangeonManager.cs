@@ -417,17 +417,17 @@ public class SelectDangeonManager : MonoBehaviour {
         }
         //ユニットがパーティにいなかったら、入場できない
         int party_id = PlayerManager.GetPartyId();
-        bool is_exit = false;
+        bool is_exist = false;
         for (int i = 1; i <= 6; i++)
         {
             Unit unit = PlayerManager.GetUnitParty(party_id, i);
             if (unit != null)
             {
-                is_exit = true;
+                is_exist = true;
                 break;
             }
         }
-        if (is_exit == false)
+        if (is_exist == false)
         {
             dangeon_caution_panel.SetActive(true);
             dangeon_caution_label.text = "尚未完成编队";
@@ -437,21 +437,21 @@ public class SelectDangeonManager : MonoBehaviour {
         {
             //特定のデッキじゃないと、入れないダンジョンをチェック
             Unit[] units = new Unit[7];
-            int exit_num = 0;
+            int exist_num = 0;
             for (int i = 1; i <= 6; i++)
             {
                 units[i] = PlayerManager.GetUnitParty(party_id, i);
                 if (units[i] != null)
                 {
-                    if (units[i].Exit)
+                    if (units[i].Exist)
                     {
-                        exit_num++;
+                        exist_num++;
                     }
                 }
             }
-            // Exactly two members with Exit must be present, and they must be in slots 1 and 2.
-            // For example, members in slots 1, 2 and 4 give exit_num 3, so entry is refused.
-            if (exit_num != 2 || units[1] == null || !units[1].Exit || units[2] == null || !units[2].Exit)
+            // Exactly two members with Exist must be present, and they must be in slots 1 and 2.
+            // For example, members in slots 1, 2 and 4 give exist_num 3, so entry is refused.
+            if (exist_num != 2 || units[1] == null || !units[1].Exist || units[2] == null || !units[2].Exist)
             {
                 dangeon_caution_panel.SetActive(true);
                 dangeon_caution_label.text = "不满足限制关卡的入场条件(必须要2人才能进入!)";
@@ -484,7 +484,7 @@ public class SelectDangeonManager : MonoBehaviour {
                 units[i] = PlayerManager.GetUnitParty(party_id, i);
                 if (units[i] != null)
                 {
-                    if (units[i].Exit)
+                    if (units[i].Exist)
                     {
                         // Only Type1 is checked. A unit whose Type2 is GOD but Type1 is not is
                         // refused.
@@ -509,7 +509,7 @@ public class SelectDangeonManager : MonoBehaviour {
                 units[i] = PlayerManager.GetUnitParty(party_id, i);
                 if (units[i] != null)
                 {
-                    if (units[i].Exit)
+                    if (units[i].Exist)
                     {
                         cost += units[i].Cost;
                         // A unit with id 305 anywhere in the party blocks entry.
@@ -521,7 +521,7 @@ public class SelectDangeonManager : MonoBehaviour {
                 }
             }
 
-            // A total of exactly 20 is allowed. Only members with Exit are counted.
+            // A total of exactly 20 is allowed. Only members with Exist are counted.
             if (cost > 20)
             {
                 dangeon_caution_panel.SetActive(true);

@@ -483,7 +483,7 @@ public class Unit {
     /*
      * 生死チェック
      */
-	public bool Exit
+	public bool Exist
 	{
 		get{
 			// Counts as present only with a name, positive HP, alive, and no turns of disabled
