@@ -26,7 +26,7 @@ public class SaveManager : MonoBehaviour {
 	private const string const_tutorial_clear = "tutorial_clear";
 	
 	// 環境設定情報
-	private const string const_bmg       = "bgm"; 
+	private const string const_bgm       = "bgm"; 
 	private const string const_se        = "se";
 	private const string const_recording = "recording";
 	private const string const_honobono  = "honobono";
@@ -206,7 +206,7 @@ public class SaveManager : MonoBehaviour {
 	 */
 	public static int LoadBgm()
 	{
-		return PlayerPrefs.GetInt(const_bmg);
+		return PlayerPrefs.GetInt(const_bgm);
 	}
 	
 	/*
@@ -214,14 +214,14 @@ public class SaveManager : MonoBehaviour {
 	 */	
 	public static void SaveBgm(int bgm)
 	{
-		PlayerPrefs.SetInt(const_bmg, bgm);
+		PlayerPrefs.SetInt(const_bgm, bgm);
 		// A value of 1 maps to volume 0.8; any other value becomes the volume directly, so 0
 		// mutes.
 		if(bgm == 1)
 		{
 			SoundManager.Instance.volume.BGM = 0.8f;
 		} else {
-			SoundManager.Instance.volume.BGM = (float)bgm;
+			SoundManager.Instance.volume.BGM = bgm;
 		}
 	}
 
@@ -372,7 +372,7 @@ public class SaveManager : MonoBehaviour {
 	 */
 	public static string LoadUserName()
 	{
-		return PlayerPrefs.GetString("user_name");
+		return PlayerPrefs.GetString(const_user_name);
 	}
 	
    /*
@@ -383,7 +383,7 @@ public class SaveManager : MonoBehaviour {
 		// An empty name is ignored, so the previous name stays.
 		if(user_name == string.Empty){ return; }
 		
-		PlayerPrefs.SetString("user_name", user_name);
+		PlayerPrefs.SetString(const_user_name, user_name);
 		
 		if(save_db){
 			// Runs only after the name is written locally.
@@ -396,7 +396,7 @@ public class SaveManager : MonoBehaviour {
 	 */
 	public static string LoadUserId()
 	{
-		return PlayerPrefs.GetString("user_id");
+		return PlayerPrefs.GetString(const_user_id);
 	}
 	
    /*
@@ -404,7 +404,7 @@ public class SaveManager : MonoBehaviour {
 	 */
 	public static void SaveUserId(string user_id)
 	{
-		PlayerPrefs.SetString("user_id", user_id);
+		PlayerPrefs.SetString(const_user_id, user_id);
 
 	}
 	public static void InitUserId()
@@ -445,7 +445,7 @@ public class SaveManager : MonoBehaviour {
 	 */
 	public static string LoadLoginDay()
 	{
-		return PlayerPrefs.GetString("login_day");
+		return PlayerPrefs.GetString(const_login_day);
 	}
 	
     /*
@@ -453,6 +453,6 @@ public class SaveManager : MonoBehaviour {
 	 */
 	public static void SaveLoginDay(string login_day)
 	{
-		PlayerPrefs.SetString("login_day", login_day);
+		PlayerPrefs.SetString(const_login_day, login_day);
 	}
 }
