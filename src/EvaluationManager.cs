@@ -81,12 +81,10 @@ public class EvaluationManager : MonoBehaviour
 	public void SelectEvaluationWriteButton(){
 		evaluation_input_panel.SetActive(true);
 		
-		string oldName = string.Empty;
 		// Without a saved rating the input panel starts at 3 stars.
 		int oldStar = 3;
 		Evaluation oldEvaluation = DataBaseManager.Instance.GetOldEvaluation();
 		if(oldEvaluation != null){
-			oldName = oldEvaluation.about;
 			oldStar = oldEvaluation.star;
 		}
 		
@@ -178,8 +176,6 @@ public class EvaluationManager : MonoBehaviour
 	
 	private void ShowEvaluation(){
 		if(DataBaseManager.Instance.CheckEvaluationFetch()){
-			Evaluation[] evaluations = DataBaseManager.Instance.GetEvaluation();
-			
 			int tmp_star_num = DataBaseManager.Instance.GetStar();
 			for(int i=1;i<=star_num;i++){
 				string sprite_name = "star_big_bg";

@@ -30,8 +30,7 @@ public class PazzleTopCollider : MonoBehaviour
         PazzleBlock script_top = top_object.GetComponent<PazzleBlock>();
 
         GameObject move_object = GameObject.Find("PazzleBlock_" + move_position_no.ToString());
-        PazzleBlock script_move = top_object.GetComponent<PazzleBlock>();
 
-        script_move.ChangePazzleBlickPosition(set_collider_num, move_position_no, move_object);
+        script_top.ChangePazzleBlickPosition(set_collider_num, move_position_no, move_object);
     }
 }

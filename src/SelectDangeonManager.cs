@@ -220,9 +220,8 @@ public class SelectDangeonManager : MonoBehaviour {
     /// <param name="base_dangeon_id"></param>
     private void OpenBaseBattleAbout(int base_dangeon_id)
     {
-        int select_base_dangeon_type = C.select_base_dangeon_type;
         int dangeon_id = 0;
-        switch (select_base_dangeon_type)
+        switch (C.select_base_dangeon_type)
         {
             case 1:
                 switch (base_dangeon_id)

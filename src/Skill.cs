@@ -97,10 +97,6 @@ public class Skill
 
     }
 
-    static Skill()
-    {
-    }
-
     /// <summary>
     /// 初始化构造函数，根据id去读表
     /// </summary>

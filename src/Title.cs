@@ -18,11 +18,6 @@ public class Title : MonoBehaviour {
 		// Starts loading the menu scene almost at once. Update shows the progress.
 		Invoke("LoadLevel",0.01f);
         SoundManager.Instance.PlaySE(18);
-        int width = Screen.width;
-        int heigth = Screen.height;
-        int half_width = Mathf.RoundToInt(width / 5);
-        int half_width2 = Mathf.RoundToInt(half_width / 5);
-        int half_heigth = Mathf.RoundToInt(heigth - half_width * 1.1f);
 
 
         AndroidJavaClass cls_UnityPlayer = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
