@@ -468,7 +468,7 @@ public class BattleManager : TutorialManager {
 	}
 
 	public void SelectGiveUpButton() {
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		if (battle_end) {
 			return;
 		}
@@ -492,7 +492,7 @@ public class BattleManager : TutorialManager {
 	}
 
 	public void SelectResultCloseButton() {
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		SceneManager.LoadSceneAsync("menu");
 	}
 
@@ -500,7 +500,7 @@ public class BattleManager : TutorialManager {
 	 * メンバー選択：スキルパネルを開く
 	 */
 	public void SelectMemberButton(int member_num) {
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		if (members[member_num] == null) {
 			return;
 		}
@@ -523,7 +523,7 @@ public class BattleManager : TutorialManager {
 	 * 符卡技の施放（ドロップ操作を始められる時だけ）
 	 */
 	public void UseSkillButton(int skill_num) {
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		Unit unit = members[select_member];
 		Skill skill = unit == null ? null : unit.GetSkill(skill_num);
 		if (skill == null || skill.IsPassive || !pm.CanMovePazzle() || !pm.MouseUp()) {

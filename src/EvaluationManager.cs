@@ -40,7 +40,7 @@ public class EvaluationManager : MonoBehaviour
 	
 	/****************Helpパネルの「評価」ボタンが押された時の処理*******************/
 	public void SelectEvaluationButton(){
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		evaluation_panel.SetActive(true);
 		
 		GetEvaluation();
@@ -72,7 +72,7 @@ public class EvaluationManager : MonoBehaviour
 	}
 	
 	public void SelectEvaluationBackButton(){
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		evaluation_panel.SetActive(false);
 	}
 	
@@ -94,7 +94,7 @@ public class EvaluationManager : MonoBehaviour
 	
 	/****************入力パネルの「戻る」ボタンが押された時の処理*******************/
 	public void SelectEvaluationInputNameEndButton(){
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		
 		evaluation_input_panel.SetActive(false);
 		//入力されたデータの保存
@@ -129,7 +129,7 @@ public class EvaluationManager : MonoBehaviour
 	
 	/*******評価画面での星の数を変化させるメソッド*******************/
 	private void SelectEvaluationInputStar(int star_num){
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		this.selected_star_num = star_num;
 		 
 		for(int i=1;i<=EvaluationManager.star_num;i++){
@@ -154,7 +154,7 @@ public class EvaluationManager : MonoBehaviour
 	
 	/****************パネルの「更新」ボタンが押された時の処理*******************/
 	public void SelectEvaluationUpdateButton(){
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		GetEvaluation();
 	}
 	

@@ -45,7 +45,7 @@ public class LoginBonus : MonoBehaviour
 	}
 	
 	public void CloseLoginBonus(){
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		login_bonus_back_sprite.SetActive(false);
 	}
 	

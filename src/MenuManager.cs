@@ -74,7 +74,7 @@ public class MenuManager : SingletonMonoBehaviour<MenuManager> {
 	 * パーティボタン（1～5）
 	 */
 	public void SelectPartyButton(int set_party_num) {
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		if (set_party_num < 1 || set_party_num > party_max) {
 			return;
 		}
@@ -131,7 +131,7 @@ public class MenuManager : SingletonMonoBehaviour<MenuManager> {
 	}
 
 	public void SelectUnitCloseButton() {
-		SoundManager.Instance.PlaySE(1);
+		SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 		unit_panel.SetActive(false);
 	}
 

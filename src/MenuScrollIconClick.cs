@@ -7,7 +7,7 @@ public class MenuScrollIconClick : MonoBehaviour {
 	float press_time;
 
 	public void Click(){	
-		SoundManager.Instance.PlaySE( 1 );
+		SoundManager.Instance.PlaySE( SoundManager.SE.TAP );
 		MenuManager.Instance.SelectCharaterIcon( total_unit_id, false );
 	}
 
@@ -23,7 +23,7 @@ public class MenuScrollIconClick : MonoBehaviour {
 			if(press_time > 0.6f){
 				is_pressing = false;
 				MenuManager.Instance.PressCharaterIcon(total_unit_id);
-				SoundManager.Instance.PlaySE( 1 );
+				SoundManager.Instance.PlaySE( SoundManager.SE.TAP );
 			}
 		}
 	}

@@ -250,7 +250,7 @@ public class PazzeleManager : PazzeleSkills {
 					if (pazzle_move_time <= 0) {
 						SoundManager.Instance.PlaySE (6);
 					} else if (last_total_combo_count == 0) {
-						SoundManager.Instance.PlaySE (1);
+						SoundManager.Instance.PlaySE (SoundManager.SE.TAP);
 					}
 					// Clears the timer so the check above cannot fire again while the board
 					// resolves.
@@ -1102,7 +1102,7 @@ public class PazzeleManager : PazzeleSkills {
 	}
 
 	public void SelectTextCloseSprite () {
-		SoundManager.Instance.PlaySE (1);
+		SoundManager.Instance.PlaySE (SoundManager.SE.TAP);
 		text_panel.SetActive (false);
 	}
 

@@ -356,7 +356,7 @@ public static class PlayerManager {
 	}
 
 	public static void SortHaveUnit(int sort_pattern) {
-		SoundManager.Instance.PlaySE (1);
+		SoundManager.Instance.PlaySE (SoundManager.SE.TAP);
 
 		bool is_change_unit = true;
 		// Modes up to Cost are a stable bubble sort, ascending by acquisition id and descending by

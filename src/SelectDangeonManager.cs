@@ -123,7 +123,7 @@ public class SelectDangeonManager : MonoBehaviour {
             StartBattile();
             return;
         }
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         dangen_about_panel.SetActive(true);
         // Total cost of the filled slots 1 to 6 of the selected party. Empty slots add nothing.
         int party_id = MenuManager.party_num;
@@ -371,7 +371,7 @@ public class SelectDangeonManager : MonoBehaviour {
     /// </summary>
     public void CloseBattleAbout(int dangeon_id)
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         dangen_about_panel.SetActive(false);
     }
     /// <summary>
@@ -379,7 +379,7 @@ public class SelectDangeonManager : MonoBehaviour {
     /// </summary>
     public void ShowRanking()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         dangen_about_panel.SetActive(false);
     }
     /// <summary>
@@ -389,7 +389,7 @@ public class SelectDangeonManager : MonoBehaviour {
     public void StartBattile()
     {
         int dangen_id = select_dangeon_id;
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 
         // Tutorial stages and stages 9 and 10 may be entered before the tutorial is cleared.
         if (dangen_id <= 4 || dangen_id == 9 || dangen_id == 10)
@@ -562,7 +562,7 @@ public class SelectDangeonManager : MonoBehaviour {
 
     public void SelectDangeonCautionCloseButton()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 
         dangeon_caution_panel.SetActive(false);
 
@@ -572,7 +572,7 @@ public class SelectDangeonManager : MonoBehaviour {
     /// </summary>
     public void SelectDangeonAboutRankingButton()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 
         dangen_ranking_panel.SetActive(true);
         // Every time the ranking is opened it starts again at page 1.
@@ -664,7 +664,7 @@ public class SelectDangeonManager : MonoBehaviour {
     }
     public void SelectDangenRankingNextButton()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         ranking_page++;
         // Pages wrap around between 1 and 10, covering ranks 1 to 30.
         if (ranking_page > 10)
@@ -675,7 +675,7 @@ public class SelectDangeonManager : MonoBehaviour {
     }
     public void SelectDangenRankingBackButton()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         ranking_page--;
         if (ranking_page < 1)
         {
@@ -685,7 +685,7 @@ public class SelectDangeonManager : MonoBehaviour {
     }
     public void SelectDangenRankingCloseButton()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         dangen_ranking_panel.SetActive(false);
     }
     /// <summary>
@@ -722,7 +722,7 @@ public class SelectDangeonManager : MonoBehaviour {
     /// </summary>
     public void SelectMenuHelpIconSprite()
     {
-        SoundManager.Instance.PlaySE(1);
+        SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
         ShowTransition();
         Invoke("StartHelpLoadLevel", C.transition_time);
     }
