@@ -321,12 +321,12 @@ public class PazzeleManager : PazzeleSkills {
 
 		// The member colliders are on only when id 0 is selected.
 		if (set_move_pazzle_id == 0) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				// メンバーのコライダーを有効化
 				battle_member_box_collider [i].enabled = true;
 			}
 		} else {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				// メンバーのコライダーを無効化
 				battle_member_box_collider [i].enabled = false;
 			}

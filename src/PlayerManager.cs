@@ -27,7 +27,7 @@ public static class PlayerManager {
 	static PlayerManager()
 	{
 		// 保存されたパーティを読み込む
-		for (int i = 1; i <= 6; i++) {
+		for (int i = 1; i <= C.member_max; i++) {
 			battle_party_1 [i] = SaveManager.LoadParty(1, i);
 			battle_party_2 [i] = SaveManager.LoadParty(2, i);
 			battle_party_3 [i] = SaveManager.LoadParty(3, i);
@@ -66,7 +66,7 @@ public static class PlayerManager {
 		have_unit = new ArrayList();
 		total_unit_id = 1;
 
-		for (int i = 1; i <= 6; i++) {
+		for (int i = 1; i <= C.member_max; i++) {
 			battle_party_1 [i] = 0;
 			battle_party_2 [i] = 0;
 			battle_party_3 [i] = 0;
@@ -186,12 +186,12 @@ public static class PlayerManager {
 		if (party_num == 1) {
 			// Adding a unit already in the party does nothing, and a full party silently ignores
 			// the new unit.
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_1 [i] == total_unit_id) {
 					return;
 				}
 			}
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_1 [i] == 0) {
 					battle_party_1 [i] = total_unit_id;
 					SaveManager.saveParty(1, i, total_unit_id);
@@ -199,12 +199,12 @@ public static class PlayerManager {
 				}
 			}
 		} else if (party_num == 2) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_2 [i] == total_unit_id) {
 					return;
 				}
 			}
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_2 [i] == 0) {
 					battle_party_2 [i] = total_unit_id;
 					SaveManager.saveParty(2, i, total_unit_id);
@@ -212,12 +212,12 @@ public static class PlayerManager {
 				}
 			}
 		} else if (party_num == 3) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_3 [i] == total_unit_id) {
 					return;
 				}
 			}
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_3 [i] == 0) {
 					battle_party_3 [i] = total_unit_id;
 					SaveManager.saveParty(3, i, total_unit_id);
@@ -225,12 +225,12 @@ public static class PlayerManager {
 				}
 			}
 		} else if (party_num == 4) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_4 [i] == total_unit_id) {
 					return;
 				}
 			}
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_4 [i] == 0) {
 					battle_party_4 [i] = total_unit_id;
 					SaveManager.saveParty(4, i, total_unit_id);
@@ -238,12 +238,12 @@ public static class PlayerManager {
 				}
 			}
 		} else if (party_num == 5) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_5 [i] == total_unit_id) {
 					return;
 				}
 			}
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_5 [i] == 0) {
 					battle_party_5 [i] = total_unit_id;
 					SaveManager.saveParty(5, i, total_unit_id);
@@ -256,27 +256,27 @@ public static class PlayerManager {
 	//パーティリセット
 	public static void ResetUnitParty(int party_num) {
 		if (party_num == 1) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				battle_party_1 [i] = 0;
 				SaveManager.saveParty(1, i, 0);
 			}
 		} else if (party_num == 2) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				battle_party_2 [i] = 0;
 				SaveManager.saveParty(2, i, 0);
 			}
 		} else if (party_num == 3) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				battle_party_3 [i] = 0;
 				SaveManager.saveParty(3, i, 0);
 			}
 		} else if (party_num == 4) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				battle_party_4 [i] = 0;
 				SaveManager.saveParty(4, i, 0);
 			}
 		} else if (party_num == 5) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				battle_party_5 [i] = 0;
 				SaveManager.saveParty(5, i, 0);
 			}
@@ -287,35 +287,35 @@ public static class PlayerManager {
 	public static void RemoveUnitParty(int party_num, int last_remove_total_unit_id) {
 		if (party_num == 1) {
 			// Clears every slot holding this id, saving each cleared slot as zero.
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_1 [i] == last_remove_total_unit_id) {
 					battle_party_1 [i] = 0;
 					SaveManager.saveParty(1, i, 0);
 				}
 			}
 		} else if (party_num == 2) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_2 [i] == last_remove_total_unit_id) {
 					battle_party_2 [i] = 0;
 					SaveManager.saveParty(2, i, 0);
 				}
 			}
 		} else if (party_num == 3) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_3 [i] == last_remove_total_unit_id) {
 					battle_party_3 [i] = 0;
 					SaveManager.saveParty(3, i, 0);
 				}
 			}
 		} else if (party_num == 4) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_4 [i] == last_remove_total_unit_id) {
 					battle_party_4 [i] = 0;
 					SaveManager.saveParty(4, i, 0);
 				}
 			}
 		} else if (party_num == 5) {
-			for (int i = 1; i <= 6; i++) {
+			for (int i = 1; i <= C.member_max; i++) {
 				if (battle_party_5 [i] == last_remove_total_unit_id) {
 					battle_party_5 [i] = 0;
 					SaveManager.saveParty(5, i, 0);

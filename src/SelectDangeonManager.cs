@@ -118,7 +118,7 @@ public class SelectDangeonManager : MonoBehaviour {
         }
         select_dangeon_id = dangeon_id;
         // Stages 27 and 28 skip the details panel and go straight to the entry checks.
-        if (dangeon_id == 27 || dangeon_id == 28)
+        if (dangeon_id == C.training_dangeon_min || dangeon_id == C.training_dangeon_max)
         {
             StartBattile();
             return;
@@ -128,7 +128,7 @@ public class SelectDangeonManager : MonoBehaviour {
         // Total cost of the filled slots 1 to 6 of the selected party. Empty slots add nothing.
         int party_id = MenuManager.party_num;
         int battle_enter_cost = 0;
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= C.member_max; i++)
         {
             Unit unit = PlayerManager.GetUnitParty(party_id, i);
             if (unit == null) continue;
@@ -141,20 +141,20 @@ public class SelectDangeonManager : MonoBehaviour {
         int default_gold = PlayerManager.MathGetGold(dangeon_id, battle_enter_cost, recomend_battle_enter_cost, battle_data_param.list[dangeon_id].different);
         string text_str = string.Empty;
         text_str += battle_data_param.list[dangeon_id].name + "攻略。";
-        if (dangeon_id <= 4)
+        if (dangeon_id <= C.tutorial_dangeon_max)
         {
             //チュートリアル
             text_str += "\n" + battle_data_param.list[dangeon_id].about;
         }
         else
         {
-            if (dangeon_id == 39)
+            if (dangeon_id == C.dangeon_muken)
             {
                 text_str += "\n无穷无尽，敌人随机出现的关卡。";
                 text_str += "总卡耗" + recomend_battle_enter_cost + "以下才能进入。\n";
                 text_str += "排名由打倒的敌人数量决定。\n";
             }
-            else if (dangeon_id == 27 || dangeon_id == 28)
+            else if (dangeon_id == C.training_dangeon_min || dangeon_id == C.training_dangeon_max)
             {
                 //強化ダンジョンは内容を見られない。（なので、何もしない）
             }
@@ -190,7 +190,7 @@ public class SelectDangeonManager : MonoBehaviour {
         }
         dangen_about_label.text = text_str;
         // Stages 1 to 4 are tutorials and have no ranking.
-        if (dangeon_id <= 4)
+        if (dangeon_id <= C.tutorial_dangeon_max)
         {
             //チュートリアルの場合はランキングがない
             dangeon_about_ranking_button.SetActive(false);
@@ -199,7 +199,7 @@ public class SelectDangeonManager : MonoBehaviour {
         else
         {
             dangeon_about_ranking_button.SetActive(true);
-            if (select_dangeon_id == 39)
+            if (select_dangeon_id == C.dangeon_muken)
             {
                 // List 1 fills the cost ranking column and list 2 the turn column in
                 // ShowRankingText. Only stage 39 passes true for list 1.
@@ -392,7 +392,7 @@ public class SelectDangeonManager : MonoBehaviour {
         SoundManager.Instance.PlaySE(SoundManager.SE.TAP);
 
         // Tutorial stages and stages 9 and 10 may be entered before the tutorial is cleared.
-        if (dangen_id <= 4 || dangen_id == 9 || dangen_id == 10)
+        if (dangen_id <= C.tutorial_dangeon_max || dangen_id == 9 || dangen_id == 10)
         {//チュートリアルはチュートリアルクリア前でも入れる
         }
         else if (CheckClearTutorial() == false)
@@ -417,7 +417,7 @@ public class SelectDangeonManager : MonoBehaviour {
         //ユニットがパーティにいなかったら、入場できない
         int party_id = PlayerManager.GetPartyId();
         bool is_exist = false;
-        for (int i = 1; i <= 6; i++)
+        for (int i = 1; i <= C.member_max; i++)
         {
             Unit unit = PlayerManager.GetUnitParty(party_id, i);
             if (unit != null)
@@ -437,7 +437,7 @@ public class SelectDangeonManager : MonoBehaviour {
             //特定のデッキじゃないと、入れないダンジョンをチェック
             Unit[] units = new Unit[7];
             int exist_num = 0;
-            for (int i = 1; i <= 6; i++)
+            for (int i = 1; i <= C.member_max; i++)
             {
                 units[i] = PlayerManager.GetUnitParty(party_id, i);
                 if (units[i] != null)
@@ -478,7 +478,7 @@ public class SelectDangeonManager : MonoBehaviour {
         {
             //特定デッキじゃないと、入れないダンジョンチェック
             Unit[] units = new Unit[7];
-            for (int i = 1; i <= 6; i++)
+            for (int i = 1; i <= C.member_max; i++)
             {
                 units[i] = PlayerManager.GetUnitParty(party_id, i);
                 if (units[i] != null)
@@ -497,13 +497,13 @@ public class SelectDangeonManager : MonoBehaviour {
                 }
             }
         }
-        else if (dangen_id == 39)
+        else if (dangen_id == C.dangeon_muken)
         {
             Unit[] units = new Unit[7];
             int cost = 0;
 
             bool is_exchain = false;
-            for (int i = 1; i <= 6; i++)
+            for (int i = 1; i <= C.member_max; i++)
             {
                 units[i] = PlayerManager.GetUnitParty(party_id, i);
                 if (units[i] != null)
@@ -578,7 +578,7 @@ public class SelectDangeonManager : MonoBehaviour {
         // Every time the ranking is opened it starts again at page 1.
         ranking_page = 1;
 
-        if (select_dangeon_id == 39)
+        if (select_dangeon_id == C.dangeon_muken)
         {
             dangeon_cost_ranking_title_label.text = "战斗次数排名";
             dangeon_turn_ranking_title_label.text = "无排名";
@@ -621,12 +621,12 @@ public class SelectDangeonManager : MonoBehaviour {
                 int j = (ranking_page - 1) * 3 + i;
                 dangeon_cost_ranking_list_label[i].text = DataBaseManager.Instance.GetDangeonRanking(1, j);
                 dangeon_turn_ranking_list_label[i].text = DataBaseManager.Instance.GetDangeonRanking(2, j);
-                if (select_dangeon_id == 39)
+                if (select_dangeon_id == C.dangeon_muken)
                 {
                     dangeon_turn_ranking_list_label[i].text = "无排名";
                 }
                 Unit myUnit = new Unit();
-                for (int k = 1; k <= 6; k++)
+                for (int k = 1; k <= C.member_max; k++)
                 {
                     int unit_id = DataBaseManager.Instance.GetDangeonRankingUnitId(1, j, k);
                     string unit_icon = "icon_empty";
@@ -649,7 +649,7 @@ public class SelectDangeonManager : MonoBehaviour {
                     dangeon_turn_ranking_sprite[(i - 1) * 6 + k].spriteName = unit_icon;
                     // Stage 39 has no turn ranking, so the icons just set are replaced with empty
                     // ones.
-                    if (select_dangeon_id == 39)
+                    if (select_dangeon_id == C.dangeon_muken)
                     {
                         dangeon_turn_ranking_sprite[(i - 1) * 6 + k].spriteName = "icon_empty";
 

@@ -25,7 +25,7 @@ public class TutorialManager : MonoBehaviour {
 	/// </summary>
 	protected void CheckTutorial()
     {
-        if (battle_id >= 1 && battle_id <= 4) // ゲーム説明
+        if (battle_id >= C.tutorial_dangeon_min && battle_id <= C.tutorial_dangeon_max) // ゲーム説明
         { 
             // チュートリアル1
             if(enemy.Id == 1)
@@ -66,7 +66,7 @@ public class TutorialManager : MonoBehaviour {
                 {
                     // Slots 1 to 6 all get a down arrow, so the pointer arrays need at least 7
                     // entries; slot 0 is never used here.
-                    for (int i = 1; i <= 6; ++i) { SetHukidasi(i, "↓", 10.0f); }
+                    for (int i = 1; i <= C.member_max; ++i) { SetHukidasi(i, "↓", 10.0f); }
                     pm.ShowText("所谓角色就是这些家伙啦。她们会代为替你战斗!");
                 }
                 if (enemy.LifeTurn == 6)
