@@ -360,8 +360,8 @@ public class Other : MonoBehaviour
 
         // Ownership table indexed by unit ID covering IDs 0 to 362; an owned unit with an ID
         // outside that range would throw IndexOutOfRangeException.
-        int[] have_unit_db = new int[363];
-        for (int i = 0; i <= 362; i++)
+        int[] have_unit_db = new int[C.rare_7_max + 1];
+        for (int i = 0; i <= C.rare_7_max; i++)
         {
             have_unit_db[i] = 0;
         }
@@ -377,37 +377,37 @@ public class Other : MonoBehaviour
         int five = 0;
         int six = 0;
         int seven = 0;
-        for (int i = 0; i <= 362; i++)
+        for (int i = 0; i <= C.rare_7_max; i++)
         {
             if (have_unit_db[i] == 1)
             {
                 // Rarity is decided by ID range: 0–70 one star, 71–122 two, 123–161 three, 162–211
                 // four, 212–259 five, 260–308 six, 309–362 seven.
-                if (i <= 70)
+                if (i <= C.rare_1_max)
                 {
                     one++;
                 }
-                else if (i <= 122)
+                else if (i <= C.rare_2_max)
                 {
                     two++;
                 }
-                else if (i <= 161)
+                else if (i <= C.rare_3_max)
                 {
                     three++;
                 }
-                else if (i <= 211)
+                else if (i <= C.rare_4_max)
                 {
                     four++;
                 }
-                else if (i <= 259)
+                else if (i <= C.rare_5_max)
                 {
                     five++;
                 }
-                else if (i <= 308)
+                else if (i <= C.rare_6_max)
                 {
                     six++;
                 }
-                else if (i <= 362)
+                else if (i <= C.rare_7_max)
                 {
                     seven++;
                 }
