@@ -92,15 +92,15 @@ public class PazzeleSkills : MonoBehaviour {
 			break;
 		case 97:
 			// The counts include colour 1 and colour 3 tiles only. Each colour is topped up to 3
-			// tiles. For example, with 1 red tile, 2 red tiles are created.
-			int num_red = 0;
-			int num_thu = 0;
+			// tiles. For example, with 1 white tile, 2 white tiles are created.
+			int num_white = 0;
+			int num_black = 0;
 			for(int i=1;i<=30;i++){
-				if (pazzles[i].Color == 1) num_red++;
-				if (pazzles[i].Color == 3) num_thu++;
+				if (pazzles[i].Color == 1) num_white++;
+				if (pazzles[i].Color == 3) num_black++;
 			}
-			if(num_red <= 3) CreateDrops(3 - num_red, 1);
-			if(num_thu <= 3) CreateDrops(3 - num_thu, 3);
+			if(num_white <= 3) CreateDrops(3 - num_white, 1);
+			if(num_black <= 3) CreateDrops(3 - num_black, 3);
 			break;
 		case 98: for(int i=1;i<=6;i++) ChangeDrop(i, 2);break;
 		case 99: for(int i=25;i<=30;i++) ChangeDrop(i, 2);break;
