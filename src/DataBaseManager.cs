@@ -73,7 +73,7 @@ public class DataBaseManager : MonoBehaviour
 				instance = (DataBaseManager)FindObjectOfType(typeof(DataBaseManager));	
 
 				if (instance == null) {
-					Debug.LogError("RankingManager Instance Error");
+					Debug.LogError("DataBaseManager Instance Error");
 				}
 			}
 			
