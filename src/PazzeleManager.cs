@@ -167,7 +167,7 @@ public class PazzeleManager : PazzeleSkills {
 		// ドロップを表示
 		for (int i = 1; i <= 30; i++) {
 			pazzles[i] = new Pazzle ();
-			GameObject block = Instantiate (pazzle_block) as GameObject;
+			GameObject block = Instantiate (pazzle_block);
 			block.GetComponent<PazzleBlock> ().SetPosition (i);
 			block.transform.parent = pazzle_bottom_panel.transform;
 			block.transform.localScale = new Vector3(1, 1, 1);
@@ -356,13 +356,13 @@ public class PazzeleManager : PazzeleSkills {
 
 		// ゲーム続行できる時
 		if (is_living == true) {
-			float f = 1f;
+			float wait_time = 1f;
 			// A turn with no damage waits half as long before the enemy acts.
 			if (total_damege == 0) {
-				f = 0.5f;
+				wait_time = 0.5f;
 			}
 			// 待って、敵の攻撃開始
-			Invoke("EnemyAction", f);
+			Invoke("EnemyAction", wait_time);
 		} else {
 			// Control goes back to the player with no enemy turn.
 			can_move_pazzle = true;

@@ -412,23 +412,23 @@ public class Skill
             // Math.Round with no mode rounds halves to even, so 2.5 becomes 2 and 3.5 becomes 4.
             // Costs of 5 with gain 5 and costs of 7 with gain 5 therefore round in different
             // directions.
-            w = (int)(System.Math.Round((this.cost_white * gain_num)));
+            w = System.Math.Round(this.cost_white * gain_num);
         }
         if (this.cost_blue > 0)
         {
-            u = (int)(System.Math.Round((this.cost_blue * gain_num)));
+            u = System.Math.Round(this.cost_blue * gain_num);
         }
         if (this.cost_black > 0)
         {
-            b = (int)(System.Math.Round((this.cost_black * gain_num)));
+            b = System.Math.Round(this.cost_black * gain_num);
         }
         if (this.cost_red > 0)
         {
-            r = (int)(System.Math.Round((this.cost_red * gain_num)));
+            r = System.Math.Round(this.cost_red * gain_num);
         }
         if (this.cost_green > 0)
         {
-            g = (int)(System.Math.Round((this.cost_green * gain_num)));
+            g = System.Math.Round(this.cost_green * gain_num);
         }
 
         this.cost_white = (int)w; 
